@@ -199,10 +199,7 @@ namespace NPOITest.Excel
             {
                 throw new Exception("WorkBook未创建，不能添加Worksheet");
             }
-            iworkbook.CreateSheet(worksheetName);
-            // The new sheet is looked up in the map before it is added to it, so the value stored
-            // for this name is the result of that lookup.
-            worksheets.Add(worksheetName, GetWorkSheetByName(worksheetName));
+            worksheets.Add(worksheetName, iworkbook.CreateSheet(worksheetName));
         }
         /// <summary>
         /// 保护工作表
@@ -242,20 +239,8 @@ namespace NPOITest.Excel
         /// <returns></returns>
         public int GetWorkSheetIndex(string worksheetName)
         {
-            int index = 0;
-            // Counts positions while enumerating the map's keys. The result is meaningful as a
-            // workbook index only while that order matches the sheet order. Returns -1 when the
-            // name is absent.
-            foreach (string key in worksheets.Keys)
-            {
-                if (key == worksheetName)
-                {
-                    return index;
-                }
-                index++;
-            }
-            index = -1;
-            return index;
+            // The position in the workbook's sheet order, -1 when the name is absent.
+            return iworkbook.GetSheetIndex(worksheetName);
         }
         /// <summary>
         /// 工作表是否为从右向左显示
@@ -329,19 +314,7 @@ namespace NPOITest.Excel
         }
         private ISheet GetWorkSheetByIndex(byte index)
         {
-            byte i = 0;
-            ISheet sheet = null;
-            // The loop scans every key without stopping early, and returns null only if the index
-            // is not reached.
-            foreach (string key in worksheets.Keys)
-            {
-                if (index == i)
-                {
-                    sheet = worksheets[key];
-                }
-                i++;
-            }
-            return sheet;
+            return iworkbook.GetSheetAt(index);
         }
         private ISheet GetWorkSheetByName(string sheetName)
         {
@@ -390,8 +363,9 @@ namespace NPOITest.Excel
             {
                 var xlsSheet = currentWorksheet as HSSFSheet;
                 // The two flags ask the library to keep styles and other sheet settings in the
-                // copy. The copy is not added to the map.
+                // copy. The copy is registered so it can be selected later.
                 xlsSheet.CopyTo(iworkbook as HSSFWorkbook, targetWorksheetName, true, true);
+                worksheets.Add(targetWorksheetName, iworkbook.GetSheet(targetWorksheetName));
             }
         }
         #endregion
@@ -523,8 +497,10 @@ namespace NPOITest.Excel
             // returns its position in the sheet's list of merged areas.
             --firstRow; --lastRow; --firstCol; --lastCol;
             var cellRangeAddress = new CellRangeAddress(firstRow, lastRow, firstCol, lastCol);
-            var index = currentWorksheet.AddMergedRegion(cellRangeAddress);
-            return index;
+            // The library returns the index for .xls but the new count for .xlsx, so the index is
+            // taken from the count.
+            currentWorksheet.AddMergedRegion(cellRangeAddress);
+            return currentWorksheet.NumMergedRegions - 1;
         }
         /// <summary>
         /// 移除合并的区域信息
@@ -542,8 +518,7 @@ namespace NPOITest.Excel
         /// <returns>如果指定的行列是合并的，则返回非空字符串</returns>
         public string GetMergedCellValue(int row, int column)
         {
-            --row;
-            --column;
+            // IsMerged and GetCellValue take the same 1-based arguments, so none is shifted here.
             string value = "";
             int mergedRowIndex = row;
             // Only cells that the sheet reports as merged are searched. Any other cell returns "".
@@ -581,9 +556,9 @@ namespace NPOITest.Excel
         {
             --rownum;
             --columnIndex;
-            // CreateCell replaces any existing cell at this spot with an empty one. The same holds
-            // for the other getters below that use CreateCell.
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            // A missing cell reads as a blank one; an existing cell is left as it is. The same holds
+            // for the typed getters below.
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.IsMergedCell;
         }
         /// <summary>
@@ -641,10 +616,9 @@ namespace NPOITest.Excel
         /// <param name="rownum">从 1 开始计算的行号。</param>
         public void DeleteRow(int rownum)
         {
-            --rownum;
             // Rows below the deleted one move up by one and overwrite it. The last row is read
-            // before the shift.
-            this.MoveRows(rownum + 1, currentWorksheet.LastRowNum, -1);
+            // before the shift; MoveRows takes 1-based rows.
+            this.MoveRows(rownum + 1, currentWorksheet.LastRowNum + 1, -1);
         }
             public void DeleteRows(int rownum, int count)
         {
@@ -675,10 +649,10 @@ namespace NPOITest.Excel
         /// <param name="resetOriginalRowHeight">是否重置原有行的行高</param>
         public void MoveRows(int startRow, int endRow, int rownum, bool copyRowHeight, bool resetOriginalRowHeight)
         {
-            // Here the third argument is also shifted by one, so it is treated as a 1-based
-            // position, unlike the other overload.
+            // Here the third argument is the 1-based row the block moves to, unlike the relative
+            // count of the other overload.
             --startRow; --endRow;--rownum;
-            currentWorksheet.ShiftRows(startRow, endRow, rownum, copyRowHeight, resetOriginalRowHeight);
+            currentWorksheet.ShiftRows(startRow, endRow, rownum - startRow, copyRowHeight, resetOriginalRowHeight);
         }
         /// <summary>
         /// 获取总行数
@@ -724,9 +698,9 @@ namespace NPOITest.Excel
         public void SetRowHeight(int row, short height)
         {
             --row;
-            // The range check compares the 0-based index with a 1-based count, so the row still
-            // has to exist for GetRow to succeed.
-            if (row > GetRowCount())
+            // Rows past the last one are skipped; a row inside the range still has to exist for
+            // GetRow to succeed.
+            if (row >= GetRowCount())
             {
                 return;
             }
@@ -744,7 +718,7 @@ namespace NPOITest.Excel
             --row;
             // -1 is returned when the row lies beyond the reported count.
             short height = -1;
-            if (row <= GetRowCount())
+            if (row < GetRowCount())
             {
                 var newRow = currentWorksheet.GetRow(row);
                 height = newRow.Height;
@@ -796,16 +770,11 @@ namespace NPOITest.Excel
         {
             --sourceRowIndex; --targetRowIndex;
             IRow newSourceRow = currentWorksheet.GetRow(sourceRowIndex);
-            // The source row must exist. The target row is created if missing before the library
-            // copy runs.
+            // The source row must exist. The library copy creates the target row; an existing
+            // target row is shifted down to make room.
             if (newSourceRow == null)
             {
                 throw new Exception("Call CopyRowTo failure, sourceRowIndex not exist");
-            }
-            IRow newTargetRow = currentWorksheet.GetRow(targetRowIndex);
-            if (newTargetRow == null)
-            {
-                newTargetRow = currentWorksheet.CreateRow(targetRowIndex);
             }
             newSourceRow.CopyRowTo(targetRowIndex);
         }
@@ -1124,7 +1093,10 @@ namespace NPOITest.Excel
             font.Underline = (NPOI.SS.UserModel.FontUnderlineType)(byte)underline;
             // The bold weight is set after IsBold, so a non-default weight replaces the effect of
             // isBold.
-            font.Boldweight = (short)fontBoldWeight;
+            if (fontBoldWeight != FontBoldWeight.None)
+            {
+                font.Boldweight = (short)fontBoldWeight;
+            }
             font.TypeOffset = (NPOI.SS.UserModel.FontSuperScript)(short)typeOffset;
             font.IsStrikeout = isStrikeout;
             style.SetFont(font);
@@ -1160,7 +1132,8 @@ namespace NPOITest.Excel
         /// <param name="paperSize">打印页面大小</param>
         public void SetPaperSize(PaperSize paperSize)
         {
-            currentWorksheet.PrintSetup.PaperSize = (short)paperSize;
+            // The library's PaperSize is the paper code less one.
+            currentWorksheet.PrintSetup.PaperSize = (short)(paperSize + 1);
         }
         /// <summary>
         /// 设置或获取打印时纸张方向
@@ -1601,7 +1574,7 @@ namespace NPOITest.Excel
         public string GetStringCellValue(int rownum, int columnIndex)
         {
             --rownum; --columnIndex;
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.StringCellValue;
         }
         /// <summary>
@@ -1613,7 +1586,7 @@ namespace NPOITest.Excel
         public bool GetBooleanCellValu(int rownum, int columnIndex)
         {
             --rownum; --columnIndex;
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.BooleanCellValue;
         }
 
@@ -1626,7 +1599,7 @@ namespace NPOITest.Excel
         public DateTime GetDateCellValue(int rownum, int columnIndex)
         {
             --rownum; --columnIndex;
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.DateCellValue;
         }
         /// <summary>
@@ -1638,7 +1611,7 @@ namespace NPOITest.Excel
         public double GetNumericCellValue(int rownum, int columnIndex)
         {
             --rownum; --columnIndex;
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.NumericCellValue;
         }
 
