@@ -316,17 +316,6 @@ namespace NPOITest.Excel
         {
             return iworkbook.GetSheetAt(index);
         }
-        private ISheet GetWorkSheetByName(string sheetName)
-        {
-            if (worksheets.ContainsKey(sheetName))
-            {
-                return worksheets[sheetName];
-            }
-            else
-            {
-                return null;
-            }
-        }
         /// <summary>
         /// 复制工作表底层实现
         /// 默认复制值和样式
