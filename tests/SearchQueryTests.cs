@@ -155,7 +155,7 @@ public class SearchQueryTests
     public void QueryShowsTheFiveByteCouplerWithItsModules()
     {
         using (var h = new FormHarness())
-        using (StandIn("127.0.0.2", "DF58-C-EN-IP", new byte[] { 0x21, 1, 1, 0, 0 }, new byte[] { 0x22, 0, 0, 1, 1 }, new byte[] { 0x24, 2, 1, 2, 0 }))
+        using (StandIn("127.0.0.2", "DF58-C-EN-IP", new byte[] { 0x21, 1, 1, 0, 0 }, new byte[] { 0x22, 0, 0, 1, 1 }, new byte[] { 0x22, 0, 3, 1, 0 }, new byte[] { 0x24, 2, 1, 2, 0 }))
         {
             UseLoopback(h);
             Assert.True(Search(h).Result);
@@ -167,9 +167,10 @@ public class SearchQueryTests
             Assert.Equal("0", Text(h, "localOutputBytesTextBox"));
             var rows = Modules(h).Rows;
             Assert.Equal(new object[] { "0x21", "DF 8DI digital input", "Input", "Input:1; Diag:1", "Input:1; Output:0" }, rows[0].ItemArray);
-            Assert.Equal(new object[] { "0x22", "DF 8DO digital output", "Output", "Diag:0; Output:1; Config:1", "Input:3; Output:0" }, rows[1].ItemArray);
-            Assert.Equal(new object[] { "0x24", "DF 4AO analog output", "InOut", "Input:2,Diag:1; Output:2,Config:0", "Input:3; Output:2" }, rows[2].ItemArray);
-            Assert.Equal(new object[] { "6", "4" }, Totals(h).Rows[0].ItemArray);
+            Assert.Equal(new object[] { "0x22", "DF 8DO digital output", "Output", "Output:1; Config:1", "Input:3; Output:0" }, rows[1].ItemArray);
+            Assert.Equal(new object[] { "0x22", "DF 8DO digital output", "Output", "Diag:3; Output:1; Config:0", "Input:3; Output:2" }, rows[2].ItemArray);
+            Assert.Equal(new object[] { "0x24", "DF 4AO analog output", "InOut", "Input:2,Diag:1; Output:2,Config:0", "Input:6; Output:3" }, rows[3].ItemArray);
+            Assert.Equal(new object[] { "9", "5" }, Totals(h).Rows[0].ItemArray);
         }
     }
 

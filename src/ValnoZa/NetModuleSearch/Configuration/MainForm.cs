@@ -1220,7 +1220,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
 
                                                 if (moduleType.Equals("DF58-C-EN-IP"))
                                                 {
-                                                    if (moduleCfgBytes != 0)
+                                                    if (moduleDiagBytes != 0)
                                                     {
                                                         if (defaultLanguage == "English")
                                                         {
