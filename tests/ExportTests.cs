@@ -83,13 +83,14 @@ public class ExportTests
         }
     }
 
-    [Fact]
-    public void ExportWithNothingShownSaysSo()
+    [Theory]
+    [InlineData("English", "Export error: The modules information is empty!")]
+    [InlineData("Chinese", "导出错误：模块信息为空！")]
+    public void ExportWithNothingShownSaysSo(string language, string message)
     {
-        using (var h = new FormHarness())
+        using (var h = new FormHarness(language))
         {
-            Assert.Equal("Export error: The modules information is empty!",
-                h.ShownMessage(() => h.Get<Button>("ExportExcelButton").PerformClick()));
+            Assert.Equal(message, h.ShownMessage(() => h.Get<Button>("ExportExcelButton").PerformClick()));
         }
     }
 }

@@ -2997,7 +2997,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                 }
                 else
                 {
-                    MessageBox.Show("Export error: The modules information is empty!", "Export", MessageBoxButtons.OK,
+                    MessageBox.Show("导出错误：模块信息为空！", "Export", MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
                 }
 
