@@ -21,8 +21,8 @@ namespace CouplerStandIn
         public string Version { get; set; }
 
         /// <summary>
-        /// The extension modules, one entry each: code, input bytes, output bytes (and for the
-        /// five-byte layout diagnostic and config bytes after the input and output).
+        /// The extension modules, one entry each: code, input bytes, output bytes, or for the
+        /// five-byte layout code, input, diagnostic, output and config bytes.
         /// </summary>
         public List<byte[]> Modules { get; } = new List<byte[]>();
 
