@@ -64,14 +64,28 @@ public class SocketHandleTests
         Assert.NotEqual("", errMsg);
 
         Assert.True(handle.Create("127.0.0.1", "127.0.0.2", Port, out errMsg), errMsg);
+        var peer = new UDPSocketHandle();
         try
         {
             Assert.Null(handle.Receive(out errMsg));
             Assert.Equal("无数据可读取！", errMsg);
+
+            // Nothing listens at 127.0.0.2, so the second send is refused and the socket no longer
+            // reports connected; Close must still release 127.0.0.1, so a send to it is refused too.
+            handle.Send(new byte[] { 1 }, 1, out errMsg);
+            Thread.Sleep(100);
+            Assert.Equal(0, handle.Send(new byte[] { 1 }, 1, out errMsg));
+            Assert.False(handle.Connected);
+            handle.Close();
+            Assert.True(peer.Create("127.0.0.2", "127.0.0.1", Port, out errMsg), errMsg);
+            peer.Send(new byte[] { 1 }, 1, out errMsg);
+            Thread.Sleep(100);
+            Assert.Equal(0, peer.Send(new byte[] { 1 }, 1, out errMsg));
         }
         finally
         {
             handle.Close();
+            peer.Close();
         }
     }
 

@@ -59,9 +59,9 @@ namespace ValnoZa.NetModuleSearch.Configuration.SocketOperation
 
         public void Close()
         {
-            // The client is closed only while its socket reports connected; the fields are cleared
-            // either way.
-            if (udpClient != null && udpClient.Client.Connected)
+            // The client is closed even when a failed send or receive has cleared its connected
+            // flag, so the local port is released.
+            if (udpClient != null)
             {
                 udpClient.Close();
             }
