@@ -283,6 +283,14 @@ public class ExcelHelperTests : IDisposable
         Assert.True(font.IsBold);
         Assert.True(font.IsItalic);
         Assert.True(book.GetSheetAt(0).GetRow(2).GetCell(0).CellStyle.GetFont(book).IsBold);
+
+        // Style indices belong to one workbook: creating or opening another forgets them.
+        excel.Create("Again");
+        Assert.Throws<Exception>(() => excel.SetCellStyle(1, 1, style));
+        short again = excel.CreateCellStyle();
+        Assert.True(excel.Open(path));
+        Assert.Throws<Exception>(() => excel.SetCellStyle(1, 1, again));
+        excel.Quit();
     }
 
     [Theory]

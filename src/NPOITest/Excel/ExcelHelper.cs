@@ -43,10 +43,11 @@ namespace NPOITest.Excel
         {
             try
             {
-                // The sheet map is rebuilt on every Open, so any earlier sheet objects no longer
-                // match this workbook.
+                // The sheet map and the style table are rebuilt on every Open, so any earlier sheet
+                // objects or style indices no longer match this workbook.
                 worksheets = new Dictionary<string, ISheet>();
                 worksheets.Clear();
+                ht.Clear();
                 iworkbook = null;
                 // Only the exact, case-sensitive ".xls" selects the old format. Any other
                 // extension, including ".XLS", opens or creates the new format.
@@ -157,6 +158,7 @@ namespace NPOITest.Excel
                 worksheets.Clear();
             }
             worksheets = new Dictionary<string, ISheet>();
+            ht.Clear();
             currentWorksheet = null;
             iworkbook = null;
             // Create always makes an old-format workbook, and both fields point to it so
