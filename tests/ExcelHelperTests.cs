@@ -2,7 +2,9 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 using NPOITest.Excel;
 using Xunit;
 using ExcelFillPattern = NPOITest.Excel.FillPattern;
@@ -61,14 +63,19 @@ public class ExcelHelperTests : IDisposable
         Assert.True(excel.Open(path));
         Assert.Equal(2, excel.GetWorksheetCount());
         Assert.Equal("kept", excel.GetCellValue(1, 1));
-        excel.Quit();
+        excel.SetInformation("ValnoZa", "Opened");
+        Assert.Equal("Opened", ((HSSFWorkbook)SaveAndReopen(excel, path)).SummaryInformation.Subject);
 
         string xlsx;
         excel = Open(".xlsx", out xlsx);
         Assert.True(File.Exists(xlsx));
         Assert.Equal("Sheet1", excel.GetCurrentWorksheetName());
         excel.SetCellValue(2, 2, "new");
-        Assert.Equal("new", SaveAndReopen(excel, xlsx).GetSheet("Sheet1").GetRow(1).GetCell(1).StringCellValue);
+        excel.SetInformation("ValnoZa", "Opened");
+        var book = (XSSFWorkbook)SaveAndReopen(excel, xlsx);
+        Assert.Equal("new", book.GetSheet("Sheet1").GetRow(1).GetCell(1).StringCellValue);
+        Assert.Equal("ValnoZa", book.GetProperties().ExtendedProperties.GetUnderlyingProperties().Company);
+        Assert.Equal("Opened", book.GetProperties().CoreProperties.Subject);
     }
 
     [Theory]

@@ -85,6 +85,8 @@ namespace NPOITest.Excel
                         iworkbook.Write(stream);
                     }
                 }
+                // SetInformation writes through this field; it is null for the new format.
+                workbook = iworkbook as HSSFWorkbook;
                 var sheetCount = iworkbook.NumberOfSheets;
                 for (int index = 0; index < sheetCount; index++)
                 {
@@ -133,12 +135,21 @@ namespace NPOITest.Excel
         /// <param name="subject"></param>
         public void SetInformation(string company, string subject)
         {
-            var di = PropertySetFactory.CreateDocumentSummaryInformation();
+            // A new-format workbook from Open keeps the two in its own document properties.
+            var xlsxWorkbook = iworkbook as XSSFWorkbook;
+            if (xlsxWorkbook != null)
+            {
+                xlsxWorkbook.GetProperties().ExtendedProperties.GetUnderlyingProperties().Company = company;
+                xlsxWorkbook.GetProperties().CoreProperties.Subject = subject;
+                return;
+            }
+            // An opened file's own properties are read first, or saving would read them back over
+            // these.
+            var di = workbook.DocumentSummaryInformation ?? PropertySetFactory.CreateDocumentSummaryInformation();
             di.Company = company;
-            // This uses the field set only by Create. A workbook loaded through Open does not set
-            // it.
+            // This uses the old-format field that Create and Open set.
             workbook.DocumentSummaryInformation = di;
-            var si = PropertySetFactory.CreateSummaryInformation();
+            var si = workbook.SummaryInformation ?? PropertySetFactory.CreateSummaryInformation();
             si.Subject = subject;
             workbook.SummaryInformation = si;
         }
