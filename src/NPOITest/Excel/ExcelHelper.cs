@@ -28,9 +28,6 @@ namespace NPOITest.Excel
 
         public void SaveAs(string fileFullName)
         {
-            // FitToPage is cleared on the current sheet just before writing, so any value set
-            // earlier is lost in the saved file.
-            FitToPage = false;
             using (var stream = File.Create(fileFullName))
             {
                 // The target file is overwritten. The workbook stays open and can be edited and
@@ -49,9 +46,9 @@ namespace NPOITest.Excel
                 worksheets.Clear();
                 ht.Clear();
                 iworkbook = null;
-                // Only the exact, case-sensitive ".xls" selects the old format. Any other
-                // extension, including ".XLS", opens or creates the new format.
-                Extension = Path.GetExtension(excelFileFullName);
+                // ".xls" in any case selects the old format. Any other extension opens or creates
+                // the new format.
+                Extension = Path.GetExtension(excelFileFullName).ToLowerInvariant();
                 var exists = File.Exists(excelFileFullName);
                 if (exists)
                 {
@@ -1215,17 +1212,16 @@ namespace NPOITest.Excel
         /// </summary>
         public void AutoFit()
         {
-            // Both counts are used as inclusive loop limits, so one extra row and one extra column
-            // past the data are visited.
+            // Both counts are one past the last index, so they are exclusive loop limits.
             var rowCount = GetRowCount();
             var columnCount = GetColumnCount();
             // 判断每一列
-            for (int columnIndex = 0; columnIndex <= columnCount; columnIndex++)
+            for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
             {
                 // 存储列宽， 初始化为当前列宽
                 var columnWidth = GetColumnWidth(columnIndex);
                 // 遍历该列中所有行
-                for (int rowIndex = 0; rowIndex <= rowCount; rowIndex++)
+                for (int rowIndex = 0; rowIndex < rowCount; rowIndex++)
                 {
                     // 存储每一行
                     IRow newRow = null;
@@ -1539,14 +1535,18 @@ namespace NPOITest.Excel
                     }
 
                     CellValue cellValue = e.Evaluate(cell);
-                    // Numeric results are formatted with the current culture. Any other result
-                    // type returns its string value, which is null for booleans and errors.
+                    // Numeric results are formatted with the current culture, booleans and errors
+                    // as their text (TRUE, #DIV/0!). A string result returns its string value.
                     if (cellValue.CellType == CellType.Numeric)
                     {
                         return cellValue.NumberValue.ToString();
                     }
+                    if (cellValue.CellType == CellType.Boolean || cellValue.CellType == CellType.Error)
+                    {
+                        return cellValue.FormatAsString();
+                    }
 
-                    return e.Evaluate(cell).StringValue;
+                    return cellValue.StringValue;
                 }
 
                 return cell.ToString();
