@@ -430,10 +430,9 @@ namespace Common.Methods
 
         public static bool compareArr(string[] arr1, string[] arr2)
         {
-            var query = from a in arr1 join b in arr2 on a equals b select a;
-            // Join counts duplicates once per matching pair, so {"a","a"} against {"a","b"} counts
-            // 2 and returns true.
-            bool bRet = (arr1.Length == arr2.Length) && (query.Count() == arr1.Length);
+            // Equal when both hold the same elements the same number of times, in any order.
+            bool bRet = (arr1.Length == arr2.Length) &&
+                        arr1.OrderBy(a => a, StringComparer.Ordinal).SequenceEqual(arr2.OrderBy(b => b, StringComparer.Ordinal));
             return bRet;
         }
 
