@@ -1496,9 +1496,8 @@ namespace NPOITest.Excel
         private void CopyCellTo(int rownum, int columnIndex, int targetIndex)
         {
             --rownum; --columnIndex;--targetIndex;
-            // CreateCell makes an empty cell at the source before copying, so the copied content
-            // is that empty cell.
-            var cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            // The source cell is read as it is; a missing one copies as a blank cell.
+            var cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             cell.CopyCellTo(targetIndex);
         }
         /// <summary>
@@ -1626,7 +1625,7 @@ namespace NPOITest.Excel
         private IRichTextString GetRichStringCellValue(int rownum, int columnIndex)
         {
             --rownum; --columnIndex;
-            ICell cell = currentWorksheet.GetRow(rownum).CreateCell(columnIndex);
+            ICell cell = currentWorksheet.GetRow(rownum).GetCell(columnIndex, MissingCellPolicy.CREATE_NULL_AS_BLANK);
             return cell.RichStringCellValue;
         }
         /// <summary>
