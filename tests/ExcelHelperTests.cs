@@ -157,6 +157,11 @@ public class ExcelHelperTests : IDisposable
 
         excel.DeleteRows(12, 2);
         Assert.Equal("r5", excel.GetCellValue(12, 1));
+        // A block or a row at the end of the sheet has no rows below it to move up.
+        excel.DeleteRows(11, 5);
+        Assert.Equal(10, excel.GetRowCount());
+        excel.DeleteRow(10);
+        Assert.Equal(6, excel.GetRowCount());
 
         excel.SetRowZeroHeight(2);
         Assert.True(excel.GetRowZeroHeight(2));

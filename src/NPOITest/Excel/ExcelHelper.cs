@@ -615,15 +615,32 @@ namespace NPOITest.Excel
         /// <param name="rownum">从 1 开始计算的行号。</param>
         public void DeleteRow(int rownum)
         {
-            // Rows below the deleted one move up by one and overwrite it. The last row is read
-            // before the shift; MoveRows takes 1-based rows.
+            // Rows below the deleted one move up by one and overwrite it. The last row has none
+            // below, so it is removed instead. MoveRows takes 1-based rows.
+            if (rownum > currentWorksheet.LastRowNum)
+            {
+                RemoveRow(rownum);
+                return;
+            }
             this.MoveRows(rownum + 1, currentWorksheet.LastRowNum + 1, -1);
         }
             public void DeleteRows(int rownum, int count)
         {
+            // The block's rows are removed first, because fewer than count rows may follow it.
+            for (int i = rownum - 1; i < rownum - 1 + count; i++)
+            {
+                var row = currentWorksheet.GetRow(i);
+                if (row != null)
+                {
+                    currentWorksheet.RemoveRow(row);
+                }
+            }
             // The end row passed is a count, which MoveRows then shifts by -1 like the start. The
-            // rows after the block move up by count.
-            this.MoveRows(rownum + count, GetRowCount(), -count);
+            // rows after the block, if any, move up by count.
+            if (rownum + count <= GetRowCount())
+            {
+                this.MoveRows(rownum + count, GetRowCount(), -count);
+            }
         }
         /// <summary>
         /// 移动行市，可以超出工作表的边界
