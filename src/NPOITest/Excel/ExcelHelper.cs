@@ -1229,11 +1229,13 @@ namespace NPOITest.Excel
         /// </summary>
         public void AutoFit()
         {
-            // Both counts are one past the last index, so they are exclusive loop limits.
+            // Both counts are one past the last index. The row count is an exclusive limit, so no
+            // row past the data is created; the column count is inclusive, so one more column
+            // than the first row holds is fitted.
             var rowCount = GetRowCount();
             var columnCount = GetColumnCount();
             // 判断每一列
-            for (int columnIndex = 0; columnIndex < columnCount; columnIndex++)
+            for (int columnIndex = 0; columnIndex <= columnCount; columnIndex++)
             {
                 // 存储列宽， 初始化为当前列宽
                 var columnWidth = GetColumnWidth(columnIndex);
