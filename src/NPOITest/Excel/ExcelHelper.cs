@@ -1046,9 +1046,9 @@ namespace NPOITest.Excel
             }
             var style = (ICellStyle)ht[styleIndex];
             style.FillForegroundColor = (short)foregroundColorIndex;
-            // The local enums are cast through short and must keep the same numeric values as the
+            // The local enums are cast by numeric value and must keep the same values as the
             // library enums they stand for.
-            style.FillPattern = (NPOI.SS.UserModel.FillPattern)(short)pattern;
+            style.FillPattern = (NPOI.SS.UserModel.FillPattern)pattern;
             style.FillBackgroundColor = (short)backgroundColorIndex;
         }
         /// <summary>
@@ -1067,12 +1067,10 @@ namespace NPOITest.Excel
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
             var style = (ICellStyle)ht[styleIndex];
-            // The local border enum is converted by numeric value, so its values must match the
-            // library's border styles.
-            style.BorderBottom = (NPOI.SS.UserModel.BorderStyle)(short)borderBottom;
-            style.BorderLeft = (NPOI.SS.UserModel.BorderStyle)(short)borderLeft;
-            style.BorderRight = (NPOI.SS.UserModel.BorderStyle)(short)borderRight;
-            style.BorderTop = (NPOI.SS.UserModel.BorderStyle)(short)borderTop;
+            style.BorderBottom = borderBottom;
+            style.BorderLeft = borderLeft;
+            style.BorderRight = borderRight;
+            style.BorderTop = borderTop;
             style.BottomBorderColor = (short)bottomBorderColor;
             style.TopBorderColor = (short)topBorderColor;
             style.LeftBorderColor = (short)leftBorderColor;
@@ -1106,14 +1104,14 @@ namespace NPOITest.Excel
             font.Color = (short)fontColor;
             font.IsBold = isBold;
             font.IsItalic = isItalic;
-            font.Underline = (NPOI.SS.UserModel.FontUnderlineType)(byte)underline;
+            font.Underline = underline;
             // The bold weight is set after IsBold, so a non-default weight replaces the effect of
             // isBold.
             if (fontBoldWeight != FontBoldWeight.None)
             {
                 font.Boldweight = (short)fontBoldWeight;
             }
-            font.TypeOffset = (NPOI.SS.UserModel.FontSuperScript)(short)typeOffset;
+            font.TypeOffset = typeOffset;
             font.IsStrikeout = isStrikeout;
             style.SetFont(font);
         }
@@ -1363,7 +1361,7 @@ namespace NPOITest.Excel
         {
             // The local margin enum is converted by numeric value, so its values must line up with
             // the library's margin types.
-            var workSheetMarginType = (NPOI.SS.UserModel.MarginType)(short)margin;
+            var workSheetMarginType = (NPOI.SS.UserModel.MarginType)margin;
             return currentWorksheet.GetMargin(workSheetMarginType);
         }
         /// <summary>
@@ -1373,7 +1371,7 @@ namespace NPOITest.Excel
         /// <param name="size"></param>
         public void SetMargin(WorkSheetMarginType margin, double size)
         {
-            var workSheetMarginType = (NPOI.SS.UserModel.MarginType)(short)margin;
+            var workSheetMarginType = (NPOI.SS.UserModel.MarginType)margin;
             currentWorksheet.SetMargin(workSheetMarginType, size);
         }
         /// <summary>
