@@ -17,13 +17,13 @@ namespace NPOITest.Excel
         private ISheet currentWorksheet;
         private Dictionary<string, ISheet> worksheets;
         private string Extension { get; set; }
-        private Hashtable ht;
+        private Hashtable cellStyles;
 
         #region 初始化
 
         public ExcelHelper()
         {
-            ht = new Hashtable();
+            cellStyles = new Hashtable();
         }
 
         public void SaveAs(string fileFullName)
@@ -44,7 +44,7 @@ namespace NPOITest.Excel
                 // objects or style indices no longer match this workbook.
                 worksheets = new Dictionary<string, ISheet>();
                 worksheets.Clear();
-                ht.Clear();
+                cellStyles.Clear();
                 iworkbook = null;
                 // ".xls" in any case selects the old format. Any other extension opens or creates
                 // the new format.
@@ -166,7 +166,7 @@ namespace NPOITest.Excel
                 worksheets.Clear();
             }
             worksheets = new Dictionary<string, ISheet>();
-            ht.Clear();
+            cellStyles.Clear();
             currentWorksheet = null;
             iworkbook = null;
             // Create always makes an old-format workbook, and both fields point to it so
@@ -921,13 +921,13 @@ namespace NPOITest.Excel
         /// <param name="styleIndex"></param>
         public void RemoveCellStyle(short styleIndex)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
             // The style is only removed from this lookup. It stays in the workbook, and cells
             // already using it keep it.
-            ht.Remove(styleIndex);
+            cellStyles.Remove(styleIndex);
         }
         /// <summary>
         /// 创建一个新的单元格样式
@@ -936,9 +936,9 @@ namespace NPOITest.Excel
         public short CreateCellStyle()
         {
             // The library's style index is used as the key. Only styles created through this
-            // method can be applied by index, because every setter looks them up in ht.
+            // method can be applied by index, because every setter looks them up in cellStyles.
             var cellStyle = iworkbook.CreateCellStyle();
-            ht.Add(cellStyle.Index, cellStyle);
+            cellStyles.Add(cellStyle.Index, cellStyle);
             return cellStyle.Index;
         }
         /// <summary>
@@ -949,7 +949,7 @@ namespace NPOITest.Excel
         /// <param name="styleIndex">单元格样式的索引</param>
         public void SetCellStyle(int rowIndex, int columnIndex, short styleIndex)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
@@ -967,7 +967,7 @@ namespace NPOITest.Excel
             }
             // Every cell given the same index shares one style object, so a later AppendCellStyle
             // change affects all of them.
-            newCell.CellStyle = (ICellStyle)ht[styleIndex];
+            newCell.CellStyle = (ICellStyle)cellStyles[styleIndex];
         }
         /// <summary>
         /// 对多个单元格设置统一的样式
@@ -994,11 +994,11 @@ namespace NPOITest.Excel
         /// <param name="dataFormat"></param>
         public void AppendCellStyle(short styleIndex, DataFormat dataFormat = DataFormat.Text)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             style.DataFormat = (short)dataFormat;
         }
         /// <summary>
@@ -1008,11 +1008,11 @@ namespace NPOITest.Excel
         /// <param name="wrapText">自动换行</param>
         public void AppendCellStyle(short styleIndex, bool wrapText)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             style.WrapText = wrapText;
         }
         /// <summary>
@@ -1023,11 +1023,11 @@ namespace NPOITest.Excel
         /// <param name="verticalAlignment"></param>
         public void AppendCellStyle(short styleIndex, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             style.Alignment = horizontalAlignment;
             style.VerticalAlignment = verticalAlignment;
         }
@@ -1040,11 +1040,11 @@ namespace NPOITest.Excel
         /// <param name="backgroundColorIndex"></param>
         public void AppendCellStyle(short styleIndex, ExcelColor foregroundColorIndex, Excel.FillPattern pattern, ExcelColor backgroundColorIndex)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             style.FillForegroundColor = (short)foregroundColorIndex;
             // The local enums are cast by numeric value and must keep the same values as the
             // library enums they stand for.
@@ -1062,11 +1062,11 @@ namespace NPOITest.Excel
         public void AppendCellStyle(short styleIndex, BorderStyle borderBottom, BorderStyle borderTop, BorderStyle borderLeft, BorderStyle borderRight,
             ExcelColor bottomBorderColor = ExcelColor.Black, ExcelColor topBorderColor = ExcelColor.Black, ExcelColor leftBorderColor = ExcelColor.Black, ExcelColor rightBorderColor = ExcelColor.Black)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             style.BorderBottom = borderBottom;
             style.BorderLeft = borderLeft;
             style.BorderRight = borderRight;
@@ -1091,11 +1091,11 @@ namespace NPOITest.Excel
         /// <param name="isStrikeout"></param>
         public void AppendCellStyle(short styleIndex, string fontName, short fontHeightInPoints, ExcelColor fontColor = ExcelColor.Black, bool isBold = false, bool isItalic = false, FontUnderlineType underline = FontUnderlineType.None, FontBoldWeight fontBoldWeight = FontBoldWeight.None, FontSuperScript typeOffset = FontSuperScript.None, bool isStrikeout = false)
         {
-            if (!ht.ContainsKey(styleIndex))
+            if (!cellStyles.ContainsKey(styleIndex))
             {
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
-            var style = (ICellStyle)ht[styleIndex];
+            var style = (ICellStyle)cellStyles[styleIndex];
             // A new font is created on each call and replaces the style's font. Repeated calls add
             // fonts to the workbook.
             var font = iworkbook.CreateFont();
