@@ -954,8 +954,7 @@ namespace NPOITest.Excel
                 throw new Exception("CellStyle的索引不存在: " + styleIndex);
             }
             --rowIndex; --columnIndex;
-            IRow newRow = null;
-            newRow = currentWorksheet.GetRow(rowIndex);
+            IRow newRow = currentWorksheet.GetRow(rowIndex);
             if (newRow == null)
             {
                 newRow = currentWorksheet.CreateRow(rowIndex);
@@ -1418,8 +1417,7 @@ namespace NPOITest.Excel
         public void CopyCell(int sourceRowIndex, int sourceColumnIndex, int targetRowIndex, int targetColumnIndex, bool copyValueFlag)
         {
             --sourceRowIndex; --targetRowIndex;--sourceColumnIndex;--targetColumnIndex;
-            IRow newSourceRow = null;
-            newSourceRow = currentWorksheet.GetRow(sourceRowIndex);
+            IRow newSourceRow = currentWorksheet.GetRow(sourceRowIndex);
             // Missing source rows and cells are created, so copying from an empty spot adds an
             // empty cell there.
             if (newSourceRow == null)
@@ -1431,8 +1429,7 @@ namespace NPOITest.Excel
             {
                 sourceCell = newSourceRow.CreateCell(sourceColumnIndex);
             }
-            IRow newTargetRow = null;
-            newTargetRow = currentWorksheet.GetRow(targetRowIndex);
+            IRow newTargetRow = currentWorksheet.GetRow(targetRowIndex);
             if (newTargetRow == null)
             {
                 newTargetRow = currentWorksheet.CreateRow(targetRowIndex);
@@ -1889,8 +1886,7 @@ namespace NPOITest.Excel
                     {
                         newRow = currentWorksheet.CreateRow(startRow);
                     }
-                    ICell newCell = null;
-                    newCell = newRow.GetCell(j);
+                    ICell newCell = newRow.GetCell(j);
                     if (newCell == null)
                     {
                         newRow.CreateCell(j);
@@ -1939,18 +1935,17 @@ namespace NPOITest.Excel
             // Converts a 1-based column number to letters, base 26 with no zero digit. Example: 28
             // gives mod 1 ('B'), then (28-1)/26 = 1 gives 'A', so the result is "AB". 26 gives "Z"
             // and 52 gives "AZ". Zero or a negative number returns an empty string.
-            var rowIndex = column;
             var colName = string.Empty;
 
-            while (rowIndex > 0)
+            while (column > 0)
             {
                 // Subtracting 1 first maps 1..26 onto 'A'..'Z'. Without it, 26 would need a zero
                 // digit, which this system does not have.
-                var mod = (rowIndex - 1) % 26;
+                var mod = (column - 1) % 26;
                 colName = Convert.ToChar(65 + mod) + colName;
                 // Removing mod before dividing drops the digit just emitted. When the digit was
                 // 'Z', the remainder carries correctly into the next letter.
-                rowIndex = (rowIndex - mod) / 26;
+                column = (column - mod) / 26;
             }
 
             return colName;
