@@ -285,7 +285,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                                                               | AnchorStyles.Right)));
 
             moduleMACAddrInput.Location = new Point(190, 168);
-            moduleMACAddrInput.Name = "moduleGateWayIPv4Input";
+            moduleMACAddrInput.Name = "moduleMACAddrInput";
             moduleMACAddrInput.Size = new Size(240, 28);
             moduleMACAddrInput.TabIndex = 14;
             moduleMACAddrInput.Text = "";
@@ -693,40 +693,40 @@ namespace ValnoZa.NetModuleSearch.Configuration
 
 
                             //模块信息
-                            var dt = new DataTable();
-                            dt.Clear();
+                            var dtExpandModules = new DataTable();
+                            dtExpandModules.Clear();
 
                             // Column headers depend on the language, so export and other readers
                             // must address columns by index, not by name.
                             if (defaultLanguage == "English")
                             {
-                                dt.Columns.Add("ModuleCode");
-                                dt.Columns.Add("ModuleName");
-                                dt.Columns.Add("ModuleType");
-                                dt.Columns.Add("ModuleBytes");
-                                dt.Columns.Add("ModuleStartAddr");
+                                dtExpandModules.Columns.Add("ModuleCode");
+                                dtExpandModules.Columns.Add("ModuleName");
+                                dtExpandModules.Columns.Add("ModuleType");
+                                dtExpandModules.Columns.Add("ModuleBytes");
+                                dtExpandModules.Columns.Add("ModuleStartAddr");
                             }
                             else
                             {
-                                dt.Columns.Add("模块编码");
-                                dt.Columns.Add("模块名称");
-                                dt.Columns.Add("模块类型");
-                                dt.Columns.Add("模块字节数");
-                                dt.Columns.Add("模块起始地址");
+                                dtExpandModules.Columns.Add("模块编码");
+                                dtExpandModules.Columns.Add("模块名称");
+                                dtExpandModules.Columns.Add("模块类型");
+                                dtExpandModules.Columns.Add("模块字节数");
+                                dtExpandModules.Columns.Add("模块起始地址");
                             }
 
                             //模块总字节数
-                            var dt1 = new DataTable();
-                            dt1.Clear();
+                            var dtExpandBytes = new DataTable();
+                            dtExpandBytes.Clear();
                             if (defaultLanguage == "English")
                             {
-                                dt1.Columns.Add("InputTotalBytes");
-                                dt1.Columns.Add("OutputTotalBytes");
+                                dtExpandBytes.Columns.Add("InputTotalBytes");
+                                dtExpandBytes.Columns.Add("OutputTotalBytes");
                             }
                             else
                             {
-                                dt1.Columns.Add("输入总字节数");
-                                dt1.Columns.Add("输出总字节数");
+                                dtExpandBytes.Columns.Add("输入总字节数");
+                                dtExpandBytes.Columns.Add("输出总字节数");
                             }
 
                             //877
@@ -756,13 +756,13 @@ namespace ValnoZa.NetModuleSearch.Configuration
                             {
                                 if (defaultLanguage == "English")
                                 {
-                                    dt1.Columns.Add("ModuleStartAddrOfInfoArea");
-                                    dt1.Columns.Add("ModuleStartAddrOfConfigArea");
+                                    dtExpandBytes.Columns.Add("ModuleStartAddrOfInfoArea");
+                                    dtExpandBytes.Columns.Add("ModuleStartAddrOfConfigArea");
                                 }
                                 else
                                 {
-                                    dt1.Columns.Add("模块信息区起始地址");
-                                    dt1.Columns.Add("模块配置区起始地址");
+                                    dtExpandBytes.Columns.Add("模块信息区起始地址");
+                                    dtExpandBytes.Columns.Add("模块配置区起始地址");
                                 }
                             }
 
@@ -990,7 +990,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                                 var expardModuleInfo = expandModuleInfos[s];
                                 if (expardModuleInfo.Contains(";"))
                                 {
-                                    var row = dt.NewRow();
+                                    var row = dtExpandModules.NewRow();
 
                                     var moduleInfos = expardModuleInfo.Split(new char[] {';'});
 
@@ -1437,7 +1437,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                                     row[0] = strModuleCode;
                                     row[1] = strModuleName;
                                     row[2] = strModuleType;
-                                    dt.Rows.Add(row); //添加行
+                                    dtExpandModules.Rows.Add(row); //添加行
                                 }
                             }
 
@@ -1445,7 +1445,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                             // extra columns, which exist only for the types listed below.
                             string strInputTotalBytes = inputTotalBytes1.ToString();
                             string strOutputTotalBytes = outputTotalBytes1.ToString();
-                            var dr = dt1.NewRow();
+                            var dr = dtExpandBytes.NewRow();
                             if (moduleType.Contains("877")
                                 || moduleType.Contains("523-1N(L)22-EIP")
                                 || moduleType.Contains("523E-1NL22-EIP")
@@ -1485,11 +1485,11 @@ namespace ValnoZa.NetModuleSearch.Configuration
 
                             dr[0] = strInputTotalBytes;
                             dr[1] = strOutputTotalBytes;
-                            dt1.Rows.Add(dr);
+                            dtExpandBytes.Rows.Add(dr);
 
                             //绑定表格
-                            expandModuleInfoDataGridView.DataSource = dt;
-                            expandMdlBytesDataGridView.DataSource = dt1;
+                            expandModuleInfoDataGridView.DataSource = dtExpandModules;
+                            expandMdlBytesDataGridView.DataSource = dtExpandBytes;
 
                             //禁用列头单击排序功能
                             for (int i = 0; i < expandModuleInfoDataGridView.ColumnCount; i++)
@@ -2516,14 +2516,14 @@ namespace ValnoZa.NetModuleSearch.Configuration
                                 case 0x07:
                                 {
                                     //扩展模块的个数
-                                    int num1 = buff[buffIndex++];
+                                    int expandModuleNum = buff[buffIndex++];
                                     string info = string.Empty;
-                                    info = info + num1 + "|";
+                                    info = info + expandModuleNum + "|";
                                     // Each extension module takes 3 bytes, or 5 bytes when the
                                     // coupler name is DF58-C-EN-IP. The name from marker 0x01 must
                                     // already have been read by this point, otherwise the 3-byte
                                     // layout is used.
-                                    for (; num1 > 0; num1--)
+                                    for (; expandModuleNum > 0; expandModuleNum--)
                                     {
                                         if (moduleName == "DF58-C-EN-IP")
                                         {
