@@ -1537,14 +1537,11 @@ namespace ValnoZa.NetModuleSearch.Configuration
         {
             ModuleTypeTextBox.Text = string.Empty;
             ModuleVersionTextBox.Text = string.Empty;
-            IPAddress ipaddr;
-            var bipAddr = new byte[4];
-            ipaddr = new IPAddress(bipAddr);
+            var ipaddr = new IPAddress(new byte[4]);
             moduleIPv4Input.Value = ipaddr;
             moduleGateWayIPv4Input.Value = ipaddr;
             moduleNetMaskIPv4Input.Value = ipaddr;
-            var bmac = new byte[6];
-            moduleMACAddrInput.MACBytes = bmac;
+            moduleMACAddrInput.MACBytes = new byte[6];
             localInputBytesTextBox.Text = string.Empty;
             localOutputBytesTextBox.Text = string.Empty;
             expandModuleInfoDataGridView.DataSource = null;
@@ -2517,8 +2514,7 @@ namespace ValnoZa.NetModuleSearch.Configuration
                                 {
                                     //扩展模块的个数
                                     int expandModuleNum = buff[buffIndex++];
-                                    string info = string.Empty;
-                                    info = info + expandModuleNum + "|";
+                                    string info = expandModuleNum + "|";
                                     // Each extension module takes 3 bytes, or 5 bytes when the
                                     // coupler name is DF58-C-EN-IP. The name from marker 0x01 must
                                     // already have been read by this point, otherwise the 3-byte
@@ -2729,8 +2725,8 @@ namespace ValnoZa.NetModuleSearch.Configuration
                     ExcelObj.SetCellValue(4, 2, evars.gwAddress);
                     ExcelObj.SetCellValue(4, 3, evars.netMaskAddress);
                     ExcelObj.SetCellValue(4, 4, evars.macAddress);
-                    ExcelObj.SetCellValue(4, 5, (double) evars.inputBytes);
-                    ExcelObj.SetCellValue(4, 6, (double) evars.outputBytes);
+                    ExcelObj.SetCellValue(4, 5, evars.inputBytes);
+                    ExcelObj.SetCellValue(4, 6, evars.outputBytes);
                     // The totals table always has exactly one row, so Rows[0] exists.
                     ExcelObj.SetCellValue(7, 1, evars.dtExpandBytes.Rows[0][0].ToString());
                     ExcelObj.SetCellValue(7, 2, evars.dtExpandBytes.Rows[0][1].ToString());
