@@ -226,7 +226,7 @@ namespace Common.Methods
         public static byte[] UInt16ToBytes(ushort value)
         {
             // Byte order follows BitConverter, little-endian on Windows, so 0x0203 gives {03, 02}.
-            return BitConverter.GetBytes(Convert.ToUInt16(value));
+            return BitConverter.GetBytes(value);
         }
         public static UInt16 BytesToUInt16(byte[] value)
         {
@@ -337,7 +337,6 @@ namespace Common.Methods
         //截取21 24 byte[] 
         public static string subByte(int startValue, int length, byte[] byData)
         {
-            string str = "";
             // Positions past the end of byData stay zero, so the string can end in '\0'
             // characters.
             byte[] newB = new byte[length];
@@ -354,8 +353,7 @@ namespace Common.Methods
                     j++;
                 }
             }
-            str = System.Text.Encoding.Default.GetString(newB);
-            return str;
+            return Encoding.Default.GetString(newB);
         }
 
 
