@@ -81,12 +81,10 @@ namespace ValnoZa.NetModuleSearch.Configuration.SocketOperation
                 {
                     // Checks Available first so the blocking Receive is reached only when a
                     // datagram is waiting, and empty polls return null.
-                    int ava = udpClient.Available;
-                    if (ava > 0)
+                    if (udpClient.Available > 0)
                     {
                         // Overwrites remoteIPEndPoint with the sender's address.
-                        byte[] reMessage = udpClient.Receive(ref remoteIPEndPoint);
-                        return reMessage;
+                        return udpClient.Receive(ref remoteIPEndPoint);
                     }
                     strErrmsg = "无数据可读取！";
                     return null;
@@ -114,8 +112,7 @@ namespace ValnoZa.NetModuleSearch.Configuration.SocketOperation
                     // Non-ASCII characters become '?' under ASCII encoding.
                     byte[] bytemsg = Encoding.ASCII.GetBytes(msg.ToCharArray());
 
-                    int nret = udpClient.Send(bytemsg, bytemsg.Length);
-                    return nret;
+                    return udpClient.Send(bytemsg, bytemsg.Length);
                 }
                 else
                 {
