@@ -624,7 +624,7 @@ namespace NPOITest.Excel
             }
             this.MoveRows(rownum + 1, currentWorksheet.LastRowNum + 1, -1);
         }
-            public void DeleteRows(int rownum, int count)
+        public void DeleteRows(int rownum, int count)
         {
             // The block's rows are removed first, because fewer than count rows may follow it.
             for (int i = rownum - 1; i < rownum - 1 + count; i++)
